@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ParticleController : MonoBehaviour {
+
+    public GameObject proton;
+    // Use this for initialization
+    void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // A rotation angle of 0 leaves the transform unchanged each frame.
+        transform.RotateAround(proton.transform.position, Vector3.back * 50, 0);
+    }
+
+}
