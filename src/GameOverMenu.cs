@@ -10,6 +10,18 @@ public class GameOverMenu : MonoBehaviour {
     void Awake() {
         isContinue = true;
     }
+
+    void Start() {
+        SDKEventDisPatcer.Instance.AddEventListener((ushort)continueBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+    }
+
+    void OnDestroy() {
+        SDKEventDisPatcer.Instance.RemeiveEventListener((ushort)continueBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+    }
+
+    void OnAdClosed(object watched) {
+        ContinueGame((bool)watched);
+    }
     /// <summary>
     /// Rewritten every frame while active; needs GV, DatabaseController and PlayerController
     /// instances to exist.

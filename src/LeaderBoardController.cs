@@ -37,7 +37,9 @@ public class LeaderBoardController : MonoBehaviour {
     }
 
     public void OpenLeaderboards() {
-       
+        if (Social.localUser.authenticated) {
+            Social.ShowLeaderboardUI();
+        }
     }
 
     public void OpenAchivements() {
@@ -67,7 +69,13 @@ public class LeaderBoardController : MonoBehaviour {
 
 
     public void ReportScore(int _score) {
-      
+        if (Social.localUser.authenticated) {
+            Social.ReportScore(_score, _leaderboard, (bool success) => {
+                if (success) {
+                    Debug.Log("Report Score Successful!!!");
+                }
+            });
+        }
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -30,6 +31,7 @@ public class MenuController : MonoBehaviour
 		if(musicBtn != null){
 			musicBtn.GetComponent<Button>().onClick.AddListener(delegate(){ FindObjectOfType<MusicController_>().SetSound(); });
 		}
+		FB.Init(InitCallback, OnHideUnity);
 	}
         
     void InitCallback (){}
@@ -166,6 +168,7 @@ public class MenuController : MonoBehaviour
 
     public void ShareFB()
     {
+        FB.ShareLink(FBtitle, FBdescription);
     }
 
     public void OpenLeaderboard()

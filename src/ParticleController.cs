@@ -10,8 +10,7 @@ public class ParticleController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // A rotation angle of 0 leaves the transform unchanged each frame.
-        transform.RotateAround(proton.transform.position, Vector3.back * 50, 0);
+        transform.RotateAround(proton.transform.position, Vector3.back, 50 * Time.deltaTime);
     }
 
 }

@@ -36,8 +36,25 @@ public class ShopController : MonoBehaviour {
         // Score is shown with the same "C" suffix as the prices.
         scoreTxt.text = DatabaseController.instance.highScore.ToString() + "C";
 		itemBtn.GetComponentInChildren<Text>().text = itemPriceValues[curSelectedIdx] + "C";
-		
+		SDKEventDisPatcer.Instance.AddEventListener((ushort)itemBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
 	}
+
+    void OnDestroy()
+    {
+        SDKEventDisPatcer.Instance.RemeiveEventListener((ushort)itemBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+    }
+
+    /// <summary>
+    /// A sponsored video watched to the end unlocks the selected skin for good.
+    /// </summary>
+    void OnAdClosed(object watched)
+    {
+        if ((bool)watched)
+        {
+            Unlock = true;
+            isSetSprite = true;
+        }
+    }
 
     void Update()
     {

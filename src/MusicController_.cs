@@ -6,12 +6,16 @@ using UnityEngine.SceneManagement;
 /// object.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
-public class MusicController : MonoBehaviour {
+public class MusicController_ : MonoBehaviour {
 
-    public static MusicController instance;
+    public static MusicController_ m_MusicController_;
 
     public AudioSource _audi;
     public AudioClip buttonSound, rewardSound, deathSound, moveSound, hitSound, explosionSound, itemSound;
+
+    void Awake () {
+        MakeSingleton();
+    }
 
     // Use this for initialization
     void Start () {
@@ -23,13 +27,13 @@ public class MusicController : MonoBehaviour {
     /// </summary>
     void MakeSingleton()
     {
-        if (instance != null)
+        if (m_MusicController_ != null)
         {
             Destroy(gameObject);
         }
         else
         {
-            instance = this;
+            m_MusicController_ = this;
             DontDestroyOnLoad(gameObject);
         }
     }
@@ -77,6 +81,21 @@ public class MusicController : MonoBehaviour {
             return;
         }
         _audi.Play();
+    }
+
+    /// <summary>
+    /// Flips "AudioSouce" between 1 (on) and 2 (off); unset counts as on. The menu shows the new state.
+    /// </summary>
+    public void SetSound() {
+        if (PlayerPrefs.GetInt("AudioSouce") == 2) {
+            PlayerPrefs.SetInt("AudioSouce", 1);
+            _audi.Play();
+        } else {
+            PlayerPrefs.SetInt("AudioSouce", 2);
+            _audi.Stop();
+        }
+        PlayerPrefs.Save();
+        MenuController.instance.ChangeMusic();
     }
 
 }
