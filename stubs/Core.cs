@@ -51,10 +51,8 @@ namespace UnityEngine
             Engine.building++;
             try
             {
-                copy = Engine.Clone(source, map);
+                copy = Engine.Clone(source, parent, map);
                 copy.name = source.name + "(Clone)";
-                copy.transform.parent = parent;
-                copy.transform.localPosition = source.transform.localPosition;
                 place(copy.transform);
             }
             finally
