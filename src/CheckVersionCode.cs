@@ -72,8 +72,8 @@ public class CheckVersionCode : MonoBehaviour
         string [] appV = appVersion.Split('.');
         string [] appS = appStoreVersion.Split('.');
 
-        // The loop runs over the longer array, but parts beyond the shorter one are never compared
-        // one by one.
+        // The loop runs over the longer array; parts beyond the shorter one are compared with zero
+        // only when the store version is the longer.
         string[] longer = (appV.Length>appS.Length)?appV:appS;
         
         for(int i=0 ; i<longer.Length ; i++)
@@ -98,20 +98,15 @@ public class CheckVersionCode : MonoBehaviour
             }
             else
             {
-                // When the shared parts are all equal and the store version has more parts, its
-                // last shared part is compared with <=, so "1.2" vs "1.2.0" counts as an update.
+                // When the shared parts are all equal and the store version has more parts, any
+                // extra part above zero counts as an update, so "1.2" vs "1.2.0" does not.
                 if(appV.Length < appS.Length)
                 {                    
-                    if(int.Parse(appV[appV.Length-1]) <= int.Parse(appS[appV.Length-1]))
+                    if(int.Parse(appS[i]) > 0)
                     {
                         check = true;
+                        break;
                     }
-                    else
-                    {
-                        check = false;
-                    }
-                    
-                    break;
                 }
                 else
                 {

@@ -74,8 +74,8 @@ public class DatabaseController : MonoBehaviour {
             FileStream file = null;
             try {
                 BinaryFormatter bf = new BinaryFormatter ();
-                // Only the Data type may be read back; any other type in the stream throws and is
-                // only logged, leaving fields unchanged.
+                // Only the Data type may be read back; any other type in the stream throws, is
+                // logged, and the defaults are used.
                 bf.Binder = new DataBinder ();
                 file = File.Open (Application.persistentDataPath + filePath, FileMode.Open);
                 data = (Data)bf.Deserialize (file);
@@ -89,6 +89,7 @@ public class DatabaseController : MonoBehaviour {
                 itemUnlockStatus [0] = true;
             } catch (Exception e) {
                 Debug.Log ("error: " + e);
+                InitializeGameVariables ();
             } finally {
                 if (file != null)
                     file.Close ();

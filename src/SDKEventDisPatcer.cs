@@ -48,7 +48,8 @@ public class SDKEventDisPatcer : Singleton<SDKEventDisPatcer>
     {
         if (dic.ContainsKey(ProtoCode))
         {
-            List<OnActionHandle> list = dic[ProtoCode];
+            // A copy, so a listener that removes itself does not make the next one be skipped.
+            List<OnActionHandle> list = new List<OnActionHandle>(dic[ProtoCode]);
             if (list!=null && list.Count>0)
             {
                 for (int i = 0; i < list.Count; i++)

@@ -29,11 +29,10 @@ public class SpawnerController : MonoBehaviour {
     void Start () {
         // init list
         objs = new List<GameObject>();
-        // khoi dong spawn object
-        StartCoroutine(SpawnObjects());
-        // Runs after the coroutine started, so a duplicate still starts spawning in the frame
-        // before it is destroyed.
         Singleton();
+        // khoi dong spawn object; a duplicate, destroyed above, spawns nothing
+        if (instance == this)
+            StartCoroutine(SpawnObjects());
     }
 
     void Singleton()
@@ -141,8 +140,9 @@ public class SpawnerController : MonoBehaviour {
     {
         for (int i = 0; i < objs.Count; i++)
         {
-            // Entries already destroyed stay in the list and are not skipped here.
-            Destroy(objs[i].gameObject );
+            // Entries already destroyed stay in the list, hence the null check.
+            if (objs[i] != null)
+                Destroy(objs[i].gameObject );
         }
     }
 

@@ -283,7 +283,8 @@ public class GameTests
         using (FileStream file = File.Create(folder + "/GameData.dat")) new BinaryFormatter().Serialize(file, new NotData());
         Play.Start(folder: folder);
         Assert.Equal("High score: 0", Play.Text("HighScore"));
-        Assert.Null(DatabaseController.instance.SelectedSpriteName);
+        Assert.Equal("加拿大", DatabaseController.instance.SelectedSpriteName);
+        Assert.True(DatabaseController.instance.itemUnlockStatus[0]);
         Assert.Contains("Unexpected type: GameTests+NotData", Play.Log.ToString());
     }
 
@@ -293,6 +294,7 @@ public class GameTests
     [InlineData("1.1", "1.0", false)]
     [InlineData("1.9", "1.10", true)]
     [InlineData("1.2.1", "1.2", false)]
+    [InlineData("1.2", "1.2.0", false)]
     public void UpdatePanelShowsOnlyForANewerStoreVersion(string app, string store, bool shown)
     {
         Application.version = app;
@@ -345,7 +347,9 @@ public class GameTests
     {
         var dispatcher = new SDKEventDisPatcer();
         string calls = "";
-        SDKEventDisPatcer.OnActionHandle first = o => calls += "first " + o + ";", second = o => calls += "second " + o + ";";
+        SDKEventDisPatcer.OnActionHandle first = o => calls += "first " + o + ";", second = o => calls += "second " + o + ";", once = null;
+        once = o => dispatcher.RemeiveEventListener(EventCode.Button_3, once);
+        dispatcher.AddEventListener(EventCode.Button_3, once);
         dispatcher.AddEventListener(EventCode.Button_3, first);
         dispatcher.AddEventListener(EventCode.Button_3, second);
         dispatcher.Dispatch(EventCode.Button_3, 7);
