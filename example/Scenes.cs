@@ -26,7 +26,7 @@ public static class Scenes
         Transform canvas = Common();
         Make("DatabaseController").AddComponent<DatabaseController>().filePath = "/GameData.dat";
         Make("LeaderBoardController").AddComponent<LeaderBoardController>();
-        MusicController_ music = Make("MusicController").AddComponent<MusicController_>();
+        MusicController music = Make("MusicController").AddComponent<MusicController>();
         music.buttonSound = Clip("button");
         music.rewardSound = Clip("reward");
         music.deathSound = Clip("death");

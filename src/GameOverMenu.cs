@@ -38,7 +38,7 @@ public class GameOverMenu : MonoBehaviour {
         // Old enemies are cleared before spawning restarts. The coroutine runs on the spawner, so
         // hiding this menu next does not stop it.
         SpawnerController.instance.StartCoroutine(SpawnerController.instance.SpawnObjects());
-        MusicController_.m_MusicController_.PlayAgain();
+        MusicController.instance.PlayAgain();
         this.gameObject.SetActive(false);
     }
 
@@ -47,14 +47,14 @@ public class GameOverMenu : MonoBehaviour {
             GV.Instance.ResetGameValues();
             SpawnerController.instance.DestroyAllEnemies();
             SpawnerController.instance.StartCoroutine(SpawnerController.instance.SpawnObjects());
-            MusicController_.m_MusicController_.PlayAgain();
+            MusicController.instance.PlayAgain();
             // Deactivating the menu also stops its Update.
             this.gameObject.SetActive(false);
             isContinue = false;
         } else {
             // On failure only the continue option is hidden.
             continueBtn.SetActive(false);
-            MusicController_.m_MusicController_.PlaySound(SoundType.DEATH, 1f);
+            MusicController.instance.PlaySound(SoundType.DEATH, 1f);
         }
             
     }

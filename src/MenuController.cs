@@ -29,7 +29,7 @@ public class MenuController : MonoBehaviour
 	void Awake () {
 
 		if(musicBtn != null){
-			musicBtn.GetComponent<Button>().onClick.AddListener(delegate(){ FindObjectOfType<MusicController_>().SetSound(); });
+			musicBtn.GetComponent<Button>().onClick.AddListener(delegate(){ FindObjectOfType<MusicController>().SetSound(); });
 		}
 		FB.Init(InitCallback, OnHideUnity);
 	}
@@ -126,7 +126,7 @@ public class MenuController : MonoBehaviour
         PlayerController.instance.OnPlayerDeath();
         Debug.Log("in retry");
         SceneManager.LoadScene("GamePlay");
-        MusicController_.m_MusicController_.PlayAgain();
+        MusicController.instance.PlayAgain();
         GV.Instance.CurPlayerScore = 0;
     }
     public void Home()
@@ -139,7 +139,7 @@ public class MenuController : MonoBehaviour
         if (PlayerPrefs.GetInt("AudioSouce") == 1) { 
             return;
         }
-        MusicController_.m_MusicController_.PlayAgain();
+        MusicController.instance.PlayAgain();
     }
 
 

@@ -75,7 +75,7 @@ public class PlayerController : MonoBehaviour
             if (info == null)
             {
                 curMousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                MusicController_.m_MusicController_.PlaySound(SoundType.MOVE, 1);
+                MusicController.instance.PlaySound(SoundType.MOVE, 1);
             }
         }
         // Movement and HUD updates stop once CanoSpeed reaches 0, which happens on a collision.
@@ -103,12 +103,12 @@ public class PlayerController : MonoBehaviour
             Destroy(other.gameObject);
             isImmunity = true;
             GetComponent<Animator>().SetBool("isImmunity", isImmunity);
-            MusicController_.m_MusicController_.PlaySound(SoundType.ITEM, 1);
+            MusicController.instance.PlaySound(SoundType.ITEM, 1);
             StartCoroutine(DelayImmunity(2.5f));
         }
         if (other.CompareTag("coin"))
         {            
-            MusicController_.m_MusicController_.PlaySound(SoundType.REWARD, 1);
+            MusicController.instance.PlaySound(SoundType.REWARD, 1);
             GV.Instance.CurPlayerScore += 1;
             // Every tenth coin lowers the spawn delay by 0.1 while it is above 0.4. Float error
             // lets it bottom out near 0.4 or one step below.
@@ -124,7 +124,7 @@ public class PlayerController : MonoBehaviour
         }
         if (other.CompareTag("midas") && SpawnerController.instance.isMidas == false) {
             SpawnerController.instance.ChangeAllObjectsToCoin();
-            MusicController_.m_MusicController_.PlaySound(SoundType.ITEM, 1);
+            MusicController.instance.PlaySound(SoundType.ITEM, 1);
             Destroy(other.gameObject);
         }
         
@@ -145,7 +145,7 @@ public class PlayerController : MonoBehaviour
                 if (other.CompareTag("enemy"))
                 {
                     Destroy(other.gameObject);
-                    MusicController_.m_MusicController_.PlaySound(SoundType.EXPLOSION, 1);
+                    MusicController.instance.PlaySound(SoundType.EXPLOSION, 1);
                     Instantiate(explosion, other.transform.position, other.transform.rotation);
                 }
             }
@@ -167,8 +167,8 @@ public class PlayerController : MonoBehaviour
         GV.Instance.CanoSpeed = 0;
 
         gameOverMenu.SetActive(true);
-        MusicController_.m_MusicController_.PlaySound(SoundType.HIT, 1);
-        MusicController_.m_MusicController_.PlaySound(SoundType.DEATH, 1);
+        MusicController.instance.PlaySound(SoundType.HIT, 1);
+        MusicController.instance.PlaySound(SoundType.DEATH, 1);
     }
     
     /// <summary>

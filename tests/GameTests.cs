@@ -35,11 +35,11 @@ public class GameTests
         Play.Start();
         Engine.Click("Music");
         Assert.Equal(2, PlayerPrefs.GetInt("AudioSouce"));
-        Assert.False(MusicController_.m_MusicController_._audi.isPlaying);
+        Assert.False(MusicController.instance._audi.isPlaying);
         Assert.Equal("MusicOFF", Play.Image("Music"));
         Engine.Click("Music");
         Assert.Equal(1, PlayerPrefs.GetInt("AudioSouce"));
-        Assert.True(MusicController_.m_MusicController_._audi.isPlaying);
+        Assert.True(MusicController.instance._audi.isPlaying);
         Assert.Equal("MusicON", Play.Image("Music"));
     }
 
@@ -321,13 +321,13 @@ public class GameTests
     public void EachEffectPlaysItsClipAndNothingPlaysMuted()
     {
         Play.Start();
-        foreach (SoundType type in Enum.GetValues<SoundType>()) MusicController_.m_MusicController_.PlaySound(type, 1);
+        foreach (SoundType type in Enum.GetValues<SoundType>()) MusicController.instance.PlaySound(type, 1);
         Assert.Equal(new[] { "button", "reward", "death", "move", "hit", "explosion", "item" },
             Play.Log.ToString().Split('\n').Where(l => l.StartsWith("sound ")).Select(l => l.Substring(6)));
         PlayerPrefs.SetInt("AudioSouce", 2);
         Play.Log.GetStringBuilder().Clear();
-        foreach (SoundType type in Enum.GetValues<SoundType>()) MusicController_.m_MusicController_.PlaySound(type, 1);
-        MusicController_.m_MusicController_.PlayAgain();
+        foreach (SoundType type in Enum.GetValues<SoundType>()) MusicController.instance.PlaySound(type, 1);
+        MusicController.instance.PlayAgain();
         Assert.Equal("", Play.Log.ToString());
     }
 

@@ -6,9 +6,9 @@ using UnityEngine.SceneManagement;
 /// object.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
-public class MusicController_ : MonoBehaviour {
+public class MusicController : MonoBehaviour {
 
-    public static MusicController_ m_MusicController_;
+    public static MusicController instance;
 
     public AudioSource _audi;
     public AudioClip buttonSound, rewardSound, deathSound, moveSound, hitSound, explosionSound, itemSound;
@@ -27,13 +27,13 @@ public class MusicController_ : MonoBehaviour {
     /// </summary>
     void MakeSingleton()
     {
-        if (m_MusicController_ != null)
+        if (instance != null)
         {
             Destroy(gameObject);
         }
         else
         {
-            m_MusicController_ = this;
+            instance = this;
             DontDestroyOnLoad(gameObject);
         }
     }
