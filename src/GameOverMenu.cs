@@ -12,11 +12,11 @@ public class GameOverMenu : MonoBehaviour {
     }
 
     void Start() {
-        SDKEventDisPatcer.Instance.AddEventListener((ushort)continueBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+        SDKEventDispatcher.Instance.AddEventListener((ushort)continueBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
     }
 
     void OnDestroy() {
-        SDKEventDisPatcer.Instance.RemeiveEventListener((ushort)continueBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+        SDKEventDispatcher.Instance.RemoveEventListener((ushort)continueBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
     }
 
     void OnAdClosed(object watched) {

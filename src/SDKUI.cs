@@ -14,7 +14,7 @@ public class SDKUI : MonoBehaviour
         ButtonManager.Instance.TypeButtonChange(m_BtnType);
         ButtonManager.Instance.m_AdsType = m_AdsType;
         AdSdk.Show(m_AdsType.ToString(), (bool watched) => {
-            SDKEventDisPatcer.Instance.Dispatch((ushort)m_BtnType, watched);
+            SDKEventDispatcher.Instance.Dispatch((ushort)m_BtnType, watched);
         });
     }
 }

@@ -36,12 +36,12 @@ public class ShopController : MonoBehaviour {
         // Score is shown with the same "C" suffix as the prices.
         scoreTxt.text = DatabaseController.instance.highScore.ToString() + "C";
 		itemBtn.GetComponentInChildren<Text>().text = itemPriceValues[curSelectedIdx] + "C";
-		SDKEventDisPatcer.Instance.AddEventListener((ushort)itemBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+		SDKEventDispatcher.Instance.AddEventListener((ushort)itemBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
 	}
 
     void OnDestroy()
     {
-        SDKEventDisPatcer.Instance.RemeiveEventListener((ushort)itemBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
+        SDKEventDispatcher.Instance.RemoveEventListener((ushort)itemBtn.GetComponent<SDKUI>().m_BtnType, OnAdClosed);
     }
 
     /// <summary>

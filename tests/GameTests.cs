@@ -345,20 +345,20 @@ public class GameTests
     [Fact]
     public void DispatcherCallsListenersInOrderAndDropsACodeWithNone()
     {
-        var dispatcher = new SDKEventDisPatcer();
+        var dispatcher = new SDKEventDispatcher();
         string calls = "";
-        SDKEventDisPatcer.OnActionHandle first = o => calls += "first " + o + ";", second = o => calls += "second " + o + ";", once = null;
-        once = o => dispatcher.RemeiveEventListener(EventCode.Button_3, once);
+        SDKEventDispatcher.OnActionHandle first = o => calls += "first " + o + ";", second = o => calls += "second " + o + ";", once = null;
+        once = o => dispatcher.RemoveEventListener(EventCode.Button_3, once);
         dispatcher.AddEventListener(EventCode.Button_3, once);
         dispatcher.AddEventListener(EventCode.Button_3, first);
         dispatcher.AddEventListener(EventCode.Button_3, second);
         dispatcher.Dispatch(EventCode.Button_3, 7);
         dispatcher.Dispatch(EventCode.Button_4, 8);
-        dispatcher.RemeiveEventListener(EventCode.Button_3, first);
-        Assert.Equal(1, dispatcher.GetlisthandleCount(EventCode.Button_3));
+        dispatcher.RemoveEventListener(EventCode.Button_3, first);
+        Assert.Equal(1, dispatcher.GetListHandleCount(EventCode.Button_3));
         dispatcher.Dispatch(EventCode.Button_3, 9);
         Assert.Equal("first 7;second 7;second 9;", calls);
-        dispatcher.RemeiveEventListener(EventCode.Button_3, second);
+        dispatcher.RemoveEventListener(EventCode.Button_3, second);
         Assert.False(dispatcher.dic.ContainsKey(EventCode.Button_3));
     }
 

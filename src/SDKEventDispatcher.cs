@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 
-public class SDKEventDisPatcer : Singleton<SDKEventDisPatcer>
+public class SDKEventDispatcher : Singleton<SDKEventDispatcher>
 {
     public delegate void OnActionHandle(object obj = null);
 
@@ -26,7 +26,7 @@ public class SDKEventDisPatcer : Singleton<SDKEventDisPatcer>
         }
     }
 
-    public void RemeiveEventListener(ushort ProtoCode, OnActionHandle handle)
+    public void RemoveEventListener(ushort ProtoCode, OnActionHandle handle)
     {
         if (dic.ContainsKey(ProtoCode))
         {
@@ -63,7 +63,7 @@ public class SDKEventDisPatcer : Singleton<SDKEventDisPatcer>
         }
     }
 
-    public int GetlisthandleCount(ushort ProtoCode)
+    public int GetListHandleCount(ushort ProtoCode)
     {
         // Throws KeyNotFoundException when the code has no listeners.
         return dic[ProtoCode].Count;
