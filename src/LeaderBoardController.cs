@@ -42,7 +42,7 @@ public class LeaderBoardController : MonoBehaviour {
         }
     }
 
-    public void OpenAchivements() {
+    public void OpenAchievements() {
         if (Social.localUser.authenticated) {
             Social.ShowAchievementsUI();
         }
@@ -82,7 +82,7 @@ public class LeaderBoardController : MonoBehaviour {
     /// index must be from 0 to 6, matching achievements_name, or it throws. Progress 100 reports
     /// the achievement as complete. When not signed in nothing is sent or queued.
     /// </summary>
-    public void UnlockAchivements(int index) {
+    public void UnlockAchievements(int index) {
         if (Social.localUser.authenticated) {
             Social.ReportProgress(achievements_name[index], 100, (bool success) => {
                 if (success) {

@@ -136,7 +136,7 @@ public class PlayerController : MonoBehaviour
             {
                 if (GV.Instance.CanoSpeed > 0)
                 {
-                    OnWatingForContinueBeforeDeath();
+                    OnWaitingForContinueBeforeDeath();
                 }
             }
             else
@@ -162,7 +162,7 @@ public class PlayerController : MonoBehaviour
     /// Sets up the game-over menu without finalising the score; OnPlayerDeath does that when the
     /// player retries or goes home.
     /// </summary>
-    public void OnWatingForContinueBeforeDeath() {
+    public void OnWaitingForContinueBeforeDeath() {
         GV.Instance.DeathCount += 1;
         GV.Instance.CanoSpeed = 0;
 

@@ -338,7 +338,7 @@ public class GameTests
         Assert.False(Social.localUser.authenticated);
         Engine.Wait(0.2f);
         Assert.True(Social.localUser.authenticated);
-        Engine.Send("LeaderBoardController", "UnlockAchivements", "2");
+        Engine.Send("LeaderBoardController", "UnlockAchievements", "2");
         Assert.Contains("Game Center: achievement hopunlockplatform 100%", Play.Log.ToString());
     }
 
