@@ -59,8 +59,7 @@ public class MenuController : MonoBehaviour
         
         if (highScoreTxt != null)
         {
-            string sb = "High score: " + DatabaseController.instance.highScore.ToString();
-            highScoreTxt.text = sb;
+            highScoreTxt.text = "High score: " + DatabaseController.instance.highScore.ToString();
         }
         
         StartCoroutine(WaitForSetup());

@@ -19,8 +19,7 @@ public class ObjectController : MonoBehaviour {
         // fishIdx is between 1 and 4.
         if (objectType == ObjectsType.ROTATEFISH || objectType == ObjectsType.MOVEHORFISH)
         {
-            Vector3 boundScale = GetComponent<SpriteRenderer>().bounds.size;
-            GetComponent<BoxCollider2D>().size = boundScale;
+            GetComponent<BoxCollider2D>().size = GetComponent<SpriteRenderer>().bounds.size;
 
             rd = Random.Range(1, 5);
             GetComponent<Animator>().SetInteger("fishIdx", rd);

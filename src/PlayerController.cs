@@ -71,8 +71,7 @@ public class PlayerController : MonoBehaviour
         // target.
         if (Input.GetMouseButtonDown(0))
         {
-            GameObject info = EventSystem.current.currentSelectedGameObject;
-            if (info == null)
+            if (EventSystem.current.currentSelectedGameObject == null)
             {
                 curMousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 MusicController.instance.PlaySound(SoundType.MOVE, 1);

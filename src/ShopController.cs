@@ -19,7 +19,7 @@ public class ShopController : MonoBehaviour {
 	/// highScore.
 	/// </summary>
 	private int[] itemPriceValues = new int[] {0,1,200,300,400,500,600,700,800,900,1000};
-    private bool[] itemUnLockStatus;
+    private bool[] itemUnlockStatus;
     public Text scoreTxt;
     int curSelectedIdx;
     public GameObject itemBtn;
@@ -32,7 +32,7 @@ public class ShopController : MonoBehaviour {
 	
 	void Start ()
     {
-        itemUnLockStatus = DatabaseController.instance.itemUnlockStatus;      
+        itemUnlockStatus = DatabaseController.instance.itemUnlockStatus;      
         // Score is shown with the same "C" suffix as the prices.
         scoreTxt.text = DatabaseController.instance.highScore.ToString() + "C";
 		itemBtn.GetComponentInChildren<Text>().text = itemPriceValues[curSelectedIdx] + "C";
@@ -125,14 +125,13 @@ public class ShopController : MonoBehaviour {
         if (itemBtn.GetComponent<Image>().sprite == unlockSprites[curSelectedIdx])
         {
 
-            itemUnLockStatus[curSelectedIdx] = true;
-            GameObject go = EventSystem.current.currentSelectedGameObject;
+            itemUnlockStatus[curSelectedIdx] = true;
             // Reads the sprite name from the clicked UI object, which must carry an Image.
-            DatabaseController.instance.SelectedSpriteName = go.GetComponent<Image>().sprite.name;
+            DatabaseController.instance.SelectedSpriteName = EventSystem.current.currentSelectedGameObject.GetComponent<Image>().sprite.name;
 
             GV.Instance.SelectedSpriteName = DatabaseController.instance.SelectedSpriteName;
 
-            DatabaseController.instance.itemUnlockStatus = itemUnLockStatus;
+            DatabaseController.instance.itemUnlockStatus = itemUnlockStatus;
 
             // Play scene needs time running even if the shop was opened from a paused state.
             if (Time.timeScale == 0)
@@ -144,7 +143,7 @@ public class ShopController : MonoBehaviour {
         else if (itemBtn.GetComponent<Image>().sprite == lockSprites[curSelectedIdx])
         {
             // show buy can unlock
-            Text buyText = (Text)Resources.Load("Msg", typeof(Text)) as Text;
+            Text buyText = Resources.Load("Msg", typeof(Text)) as Text;
             Instantiate(buyText, FindObjectOfType<Canvas>().transform);
             buyText.transform.SetAsLastSibling();
         }     
