@@ -48,10 +48,11 @@ public class SDKEventDispatcher : Singleton<SDKEventDispatcher>
     {
         if (dic.ContainsKey(ProtoCode))
         {
-            // A copy, so a listener that removes itself does not make the next one be skipped.
-            List<OnActionHandle> list = new List<OnActionHandle>(dic[ProtoCode]);
+            List<OnActionHandle> list = dic[ProtoCode];
             if (list!=null && list.Count>0)
             {
+                // A copy, so a listener that removes itself does not make the next one be skipped.
+                list = new List<OnActionHandle>(list);
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (list[i] != null)
