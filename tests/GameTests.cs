@@ -204,8 +204,8 @@ public class GameTests
         Transform fish = Play.WaitFor("MovingFish(Clone)").transform, tree = Play.WaitFor("MovingTree(Clone)").transform;
         float x = fish.position.x, y = tree.position.y;
         Engine.Wait(1);
-        Assert.Equal(x + 1.5f, fish.position.x, 0.01f);
-        Assert.Equal(y - 1, tree.position.y, 0.01f);
+        Assert.Equal(x + 1.5f, fish.position.x, 0.001f);
+        Assert.Equal(y - 1, tree.position.y, 0.001f);
         Assert.Equal(new Vector2(1, 1), fish.GetComponent<BoxCollider2D>().size);
     }
 
